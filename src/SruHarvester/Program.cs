@@ -6,8 +6,8 @@ using System.Data.SqlClient;
 
 namespace SruHarvester{
 	class Program {
-		private static string path = @"docLists\sru.txt";
-		private static string settingsPath = @"settings\connection.txt";
+		private static string path = @"docLists/sru.txt";
+		private static string settingsPath = @"settings/connection.txt";
 		private static string connStringFormat = "Data Source={0};Initial Catalog={1};User ID={2};Password={3}";
 		/// <summary>
 		/// Prints a status line first: 1 when every listed document is stored, 2 for bad arguments

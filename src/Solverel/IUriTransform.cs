@@ -1,0 +1,8 @@
+using System;
+
+namespace Solverel{
+	public interface IUriTransform{
+		bool AppliesTo(Uri uri);
+		string Transform(Uri uri);
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Xml.Linq;
+
+namespace Solverel{
+	public interface IXmlMetadataRepository{
+		XElement GetByUrl(Uri url);
+	}
+}

@@ -1,0 +1,4 @@
+namespace Solverel.Mods{
+	public class Marc21slim2mods{
+	}
+}
