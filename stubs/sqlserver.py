@@ -1,4 +1,4 @@
-"""Stand-in for SQL Server: speaks just enough TDS for System.Data.SqlClient to log in and run sp_executesql, run by SQLite."""
+"""Stand-in for SQL Server: speaks just enough TDS for System.Data.SqlClient to log in and run sp_executesql on SQLite."""
 import os, socket, sqlite3, struct, sys, threading
 
 port, file, schema = sys.argv[1:]
