@@ -34,7 +34,7 @@ namespace SruHarvester.Tests{
 
 		[Fact]
 		public void HarvestStoresEveryListedDocument() {
-			Assert.EndsWith("\n1\n", Run(sru.ToString()));
+			Assert.Equal("1\n", Run(sru.ToString()));
 			using (var db = new SqliteConnection("Data Source=harvest.db")) {
 				db.Open();
 				foreach (var url in File.ReadLines("docLists/sru.txt")) {

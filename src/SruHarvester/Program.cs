@@ -22,7 +22,7 @@ namespace SruHarvester{
 				var xType = (System.Xml.Linq.XElement)null;
 
 				var url = new Uri("https://archive.example/06_08_Ciolkovsky/1929_Kosmicheskie_raketnye_poezda.pdf");
-				Console.Out.WriteLine(url.PathAndQuery.TrimStart('/'));
+				Console.Error.WriteLine(url.PathAndQuery.TrimStart('/'));
 
 				var md = new Solverel.Daltenia.Library.SruMetadataRepository(new Uri(sruUrl), new LibraryDB.SruUriTransform());
 				
@@ -76,6 +76,7 @@ namespace SruHarvester{
 								}
 								conn.Close();
 							} catch (Exception e) {
+								conn.Close();
 								Console.Out.WriteLine("3");
 								Console.Out.WriteLine(e.Message);
 								return;
