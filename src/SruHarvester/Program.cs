@@ -19,7 +19,7 @@ namespace SruHarvester{
 			if((args.Count())==1) {
 				var sruUrl = args[0];
 				string pdfN = null;
-				var xType = (System.Xml.Linq.XElement)null;
+				System.Xml.Linq.XElement record = null;
 
 				var url = new Uri("https://archive.example/06_08_Ciolkovsky/1929_Kosmicheskie_raketnye_poezda.pdf");
 				Console.Error.WriteLine(url.PathAndQuery.TrimStart('/'));
@@ -64,14 +64,14 @@ namespace SruHarvester{
 							pdfN = sr.ReadLine();
 							// Returns null when the catalogue has no record for this address. The
 							// ToString call below then throws and the run stops with status 3.
-							xType = md.GetByUrl(new Uri(pdfN));
+							record = md.GetByUrl(new Uri(pdfN));
 
 							try {
 								conn.Open();
 								// protocol_id is always 2 for rows written by this tool.
 								using (var command = new SqlCommand("INSERT INTO [dbo].[Document]([protocol_id],[url],[xml])  VALUES(2,@url,@xml)", conn)) {
 									command.Parameters.AddWithValue("@url", pdfN);
-									command.Parameters.AddWithValue("@xml", xType.ToString());
+									command.Parameters.AddWithValue("@xml", record.ToString());
 									command.ExecuteNonQuery();
 								}
 								conn.Close();
