@@ -26,12 +26,12 @@ namespace SruHarvester{
 
 				var md = new Solverel.Daltenia.Library.SruMetadataRepository(new Uri(sruUrl), new LibraryDB.SruUriTransform());
 				
-				var connString = (string) null;
+				string connString = null;
 				try {
 					using (StreamReader sr = new StreamReader(settingsPath)) {
 						// Lines starting with '#' are skipped. The next four lines are server,
 						// database, login and password, in that order.
-						var isHeader = true; var s = (string) null;
+						var isHeader = true; string s = null;
 						while (isHeader) {
 							// If the file ends before a non-'#' line, s is null and StartsWith
 							// throws, which reports status 2.
