@@ -41,15 +41,12 @@ namespace SruHarvester{
 							}
 						}
 
-						var path = s;
-						s = sr.ReadLine();
-						var name = s;
-						s = sr.ReadLine();
-						var login = s;
-						s = sr.ReadLine();
-						var password = s;
+						var server = s;
+						var name = sr.ReadLine();
+						var login = sr.ReadLine();
+						var password = sr.ReadLine();
 						
-						connString = String.Format(connStringFormat, path, name, login, password);
+						connString = String.Format(connStringFormat, server, name, login, password);
 					}
 				} catch (Exception e) {
 					Console.Out.WriteLine("2");
